@@ -1,4 +1,4 @@
-using ExtifTool;
+using static FileSort.ExtifTool;
 using FileSort.util;
 using System;
 using System.IO;
@@ -177,7 +177,7 @@ namespace FileSort
 
             if (bAutoCheck)
             {
-                info = ExtifTool.ExtifTool.exif(fi.FullName);
+                info = ExtifTool.exif(fi.FullName);
             }
 
             if (bFixFileModTime)
@@ -251,7 +251,7 @@ namespace FileSort
 
             string outFilePath = outDir + "\\" + prePrefixStr + fi.Name;
             // 当前路径的文件和目标文件不是同一个时，才操作
-            if (!outFilePath.ToLower().Equals(fi.FullName.ToLower()))
+            if (!Path.GetFullPath(outFilePath).ToLower().Equals(fi.FullName.ToLower()))
             {
                 // 判断目标路径文件是否存在, 是否为相同文件
                 // 同名处理

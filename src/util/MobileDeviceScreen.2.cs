@@ -8,7 +8,7 @@ namespace FileSort.util
     /// <summary>
     /// 解析手机屏幕配置文件
     /// </summary>
-    public class MobileDeviceScreen
+    public partial class MobileDeviceScreen
     {
         static public Regex regexLine = new Regex(@"([^,]+),([0-9 ]+),([0-9 ]+)");
 
@@ -85,7 +85,7 @@ namespace FileSort.util
                     return true;
                 }
             }
-            return false;
+            return isMobileDeviceScreenByRatio(width, height);
         }
     }
 }

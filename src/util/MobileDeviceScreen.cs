@@ -1,11 +1,11 @@
 namespace FileSort.util
 {
-    internal class MobileDeviceScreen
+    public partial class MobileDeviceScreen
     {
         /**
          * 是不是移动设备屏幕大小
          */
-        public static bool isMobileDeviceScreen(int width, int height)
+        public static bool isMobileDeviceScreenByRatio(int width, int height)
         {
             int diff = width - height;
             return width < 4000 &&
