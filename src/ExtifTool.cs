@@ -6,7 +6,7 @@ namespace FileSort
 {
     public class ExtifTool
     {
-        public static String ExtifToolExePath = "libs\\exiftool.exe";
+        public static String ExtifToolExePath = Path.Combine("libs", "exiftool.exe");
 
         /**
          * 获取exif
