@@ -62,6 +62,8 @@ namespace FileSort
                 lblProgress.Text = msg;
                 if (type == ImageSort.ProgressType.End)
                 {
+                    timerTaskCount.Stop();
+                    timerTaskCount_Tick(this, EventArgs.Empty);
                     btnStart.Enabled = true;
                 }
             }));
