@@ -22,6 +22,8 @@ namespace FileSort
             proc.StartInfo.RedirectStandardError = true;
             proc.StartInfo.CreateNoWindow = true;
             proc.Start();
+            proc.BeginOutputReadLine();
+            proc.BeginErrorReadLine();
             proc.WaitForExit();
             proc.Close();
         }
@@ -41,6 +43,7 @@ namespace FileSort
             proc.StartInfo.RedirectStandardError = true;
             proc.StartInfo.CreateNoWindow = true;
             proc.Start();
+            proc.BeginErrorReadLine();
 
             string data = proc.StandardOutput.ReadToEnd();
             proc.WaitForExit();

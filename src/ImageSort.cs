@@ -173,46 +173,21 @@ namespace FileSort
         private void processFile(object obj)
         {
             FileInfo fi = (FileInfo)obj;
-            ExtifInfo info = null;
-
-            if (bAutoCheck)
+            try
             {
-                info = ExtifTool.exif(fi.FullName);
-            }
+                ExtifInfo info = null;
 
-            if (bFixFileModTime)
-            {
-                // 从文件名中解析出时间
-                try
+                if (bAutoCheck)
                 {
-                    DateTime dt = DateTime.ParseExact(fi.Name.Substring(0, 19), "yyyy-MM-dd_HH-mm-ss", null);
-                    fi.LastWriteTime = dt;
+                    info = ExtifTool.exif(fi.FullName);
                 }
-                catch (Exception e)
-                {
-                    System.Windows.Forms.MessageBox.Show("修复时间时报错，文件：" + fi.Name + ", 原因：" + e.Message);
-                }
-            }
 
-            // 修复修改时间，根据exif
-            if (info != null && bAutoFixFileModTime)
-            {
-                if (info.createDate.CompareTo(fi.LastWriteTime) < 0 && info.createDate.Year > 2000)
+                if (bFixFileModTime)
                 {
-                    fi.LastWriteTime = info.createDate;
-                }
-            }
-
-            // 部分情况可能失效
-            if (bAutoFixFileModTime)
-            {
-                // 华为拍照的文件名格式： IMG_20231129_235436.jpg
-                var match = regexHuaWeiPhotoFileName.Match(fi.Name);
-                if (match.Success)
-                {
+                    // 从文件名中解析出时间
                     try
                     {
-                        DateTime dt = DateTime.ParseExact(match.Value.Substring(4), "yyyyMMdd_HHmmss", null);
+                        DateTime dt = DateTime.ParseExact(fi.Name.Substring(0, 19), "yyyy-MM-dd_HH-mm-ss", null);
                         fi.LastWriteTime = dt;
                     }
                     catch (Exception e)
@@ -220,81 +195,115 @@ namespace FileSort
                         System.Windows.Forms.MessageBox.Show("修复时间时报错，文件：" + fi.Name + ", 原因：" + e.Message);
                     }
                 }
+
+                // 修复修改时间，根据exif
+                if (info != null && bAutoFixFileModTime)
+                {
+                    if (info.createDate.CompareTo(fi.LastWriteTime) < 0 && info.createDate.Year > 2000)
+                    {
+                        fi.LastWriteTime = info.createDate;
+                    }
+                }
+
+                // 部分情况可能失效
+                if (bAutoFixFileModTime)
+                {
+                    // 华为拍照的文件名格式： IMG_20231129_235436.jpg
+                    var match = regexHuaWeiPhotoFileName.Match(fi.Name);
+                    if (match.Success)
+                    {
+                        try
+                        {
+                            DateTime dt = DateTime.ParseExact(match.Value.Substring(4), "yyyyMMdd_HHmmss", null);
+                            fi.LastWriteTime = dt;
+                        }
+                        catch (Exception e)
+                        {
+                            System.Windows.Forms.MessageBox.Show("修复时间时报错，文件：" + fi.Name + ", 原因：" + e.Message);
+                        }
+                    }
+                }
+
+                string outDir = baseOutPath + "\\" + getSortDir(fi, info);
+
+
+                if (!Directory.Exists(outDir))
+                {
+                    Directory.CreateDirectory(outDir);
+                }
+
+                string prePrefixStr = "";
+                if (bAppendDate)
+                {
+                    // 添加日期
+                    if (info == null)
+                    {
+                        prePrefixStr = fi.LastWriteTime.ToString("yyyy-MM-dd_HH-mm-ss_");
+                    }
+                    else
+                    {
+                        prePrefixStr = info.createDate.ToString("yyyy-MM-dd_HH-mm-ss_");
+                    }
+                    // prefix检查
+                    if (fi.Name.StartsWith(prePrefixStr))
+                    {
+                        prePrefixStr = ""; // 不再添加同样的前缀
+                    }
+                }
+
+                string outFilePath = outDir + "\\" + prePrefixStr + fi.Name;
+                // 当前路径的文件和目标文件不是同一个时，才操作
+                if (!Path.GetFullPath(outFilePath).ToLower().Equals(fi.FullName.ToLower()))
+                {
+                    // 判断目标路径文件是否存在, 是否为相同文件
+                    // 同名处理
+                    bool bSameFile = false;
+                    while (File.Exists(outFilePath))
+                    {
+                        if (FileUtil.areSameFile(fi.FullName, outFilePath))
+                        {
+                            bSameFile = true;
+                            break;
+                        }
+                        // 不是相同文件， 修改名字
+                        outFilePath = Path.GetDirectoryName(outFilePath) + "\\" + Path.GetFileNameWithoutExtension(outFilePath) + "-1" + Path.GetExtension(outFilePath);
+                        Console.WriteLine("检测的同名文件: " + outFilePath);
+                    }
+
+                    // 相同文件直接删除，否则移动
+                    if (bSameFile)
+                    {
+                        try
+                        {
+                            fi.Delete();
+                        }
+                        catch (Exception e)
+                        {
+                            Console.WriteLine(e.Message);
+                        }
+                    }
+                    else
+                    {
+                        try
+                        {
+                            File.Move(fi.FullName, outFilePath);
+                        }
+                        catch (Exception)
+                        {
+                            Console.WriteLine("移动文件失败: " + outFilePath);
+                        }
+                    }
+                }
             }
-
-            string outDir = baseOutPath + "\\" + getSortDir(fi, info);
-
-
-            if (!Directory.Exists(outDir))
+            catch (Exception e)
             {
-                Directory.CreateDirectory(outDir);
+                Console.WriteLine("整理文件失败: " + fi.FullName + ", 原因：" + e.Message);
             }
-
-            string prePrefixStr = "";
-            if (bAppendDate)
+            finally
             {
-                // 添加日期
-                if (info == null)
-                {
-                    prePrefixStr = fi.LastWriteTime.ToString("yyyy-MM-dd_HH-mm-ss_");
-                }
-                else
-                {
-                    prePrefixStr = info.createDate.ToString("yyyy-MM-dd_HH-mm-ss_");
-                }
-                // prefix检查
-                if (fi.Name.StartsWith(prePrefixStr))
-                {
-                    prePrefixStr = ""; // 不再添加同样的前缀
-                }
+                //任务结束后手动减1
+                countdownEvent.Signal();
             }
-
-            string outFilePath = outDir + "\\" + prePrefixStr + fi.Name;
-            // 当前路径的文件和目标文件不是同一个时，才操作
-            if (!Path.GetFullPath(outFilePath).ToLower().Equals(fi.FullName.ToLower()))
-            {
-                // 判断目标路径文件是否存在, 是否为相同文件
-                // 同名处理
-                bool bSameFile = false;
-                while (File.Exists(outFilePath))
-                {
-                    if (FileUtil.areSameFile(fi.FullName, outFilePath))
-                    {
-                        bSameFile = true;
-                        break;
-                    }
-                    // 不是相同文件， 修改名字
-                    outFilePath = Path.GetDirectoryName(outFilePath) + "\\" + Path.GetFileNameWithoutExtension(outFilePath) + "-1" + Path.GetExtension(outFilePath);
-                    Console.WriteLine("检测的同名文件: " + outFilePath);
-                }
-
-                // 相同文件直接删除，否则移动
-                if (bSameFile)
-                {
-                    try
-                    {
-                        fi.Delete();
-                    }
-                    catch (Exception e)
-                    {
-                        Console.WriteLine(e.Message);
-                    }
-                }
-                else
-                {
-                    try
-                    {
-                        File.Move(fi.FullName, outFilePath);
-                    }
-                    catch (Exception)
-                    {
-                        Console.WriteLine("移动文件失败: " + outFilePath);
-                    }
-                }
-            }
-
-            //任务结束后手动减1
-            countdownEvent.Signal();
         }
     }
 }

@@ -3,6 +3,8 @@ using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
 using Xunit;
 using static FileSort.ExtifTool;
 
@@ -58,6 +60,7 @@ namespace FileSort.Tests
             image("screen.jpg", 1080, 1920, ImageFormat.Jpeg);
             image("photo.jpg", 3000, 2000, ImageFormat.Jpeg);
             image("picture.png", 16, 16, ImageFormat.Png);
+            image("square.jpg", 1000, 1000, ImageFormat.Jpeg);
             File.WriteAllText(Path.Combine(dir, "note.txt"), "x");
             File.SetLastWriteTime(Path.Combine(dir, "note.txt"), new DateTime(2021, 3, 4));
 
@@ -70,7 +73,28 @@ namespace FileSort.Tests
             Assert.True(File.Exists(Path.Combine(dir, "2021年", "截屏", "3月", "screen.jpg")));
             Assert.True(File.Exists(Path.Combine(dir, "2021年", "照片", "3月", "photo.jpg")));
             Assert.True(File.Exists(Path.Combine(dir, "2021年", "图片", "3月", "picture.png")));
+            Assert.True(File.Exists(Path.Combine(dir, "2021年", "图片", "3月", "square.jpg")));
             Assert.True(File.Exists(Path.Combine(dir, "2021年", "未知", "3月", "note.txt")));
+        }
+
+        [Theory]
+        [InlineData(4200, 2400, true)] // V27
+        [InlineData(720, 1520, true)] // 19:9
+        [InlineData(1000, 2000, false)] // 1:2
+        [InlineData(1080, 2040, true)] // 17:9
+        [InlineData(720, 1280, true)] // 16:9
+        [InlineData(1200, 1920, true)] // 16:10
+        public void mobileDeviceScreenByRatio(int width, int height, bool expected)
+        {
+            Assert.Equal(expected, MobileDeviceScreen.isMobileDeviceScreenByRatio(width, height));
+        }
+
+        [Fact]
+        public void execReadsOutputLongerThanThePipe()
+        {
+            string missing = string.Join(" ", Enumerable.Repeat("m", 4000));
+            Assert.True(Task.Run(() => ExecUtil.exec(ExtifToolExePath, "-list", "")).Wait(30000));
+            Assert.True(Task.Run(() => ExecUtil.execAndReturn(ExtifToolExePath, missing, "")).Wait(30000));
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace FileSort.Tests
@@ -112,14 +113,20 @@ namespace FileSort.Tests
             file(Path.Combine(outDir, "a.txt"), time, "same");
             file("b.txt", time, "new");
             file(Path.Combine(outDir, "b.txt"), time, "old");
+            string locked = file("c.txt", time, "same");
 
-            run(false, false, false);
+            using (File.Open(file(Path.Combine(outDir, "c.txt"), time, "same"), FileMode.Open, FileAccess.Read, FileShare.None))
+            {
+                Assert.True(Task.Run(() => run(false, false, false)).Wait(30000));
+            }
 
             Assert.False(File.Exists(same));
             Assert.Equal("same", File.ReadAllText(Path.Combine(outDir, "a.txt")));
             Assert.False(File.Exists(Path.Combine(outDir, "a-1.txt")));
             Assert.Equal("old", File.ReadAllText(Path.Combine(outDir, "b.txt")));
             Assert.Equal("new", File.ReadAllText(Path.Combine(outDir, "b-1.txt")));
+            Assert.True(File.Exists(locked));
+            Assert.Equal(ImageSort.ProgressType.End, types[types.Count - 1]);
         }
     }
 }

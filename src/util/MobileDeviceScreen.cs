@@ -13,14 +13,14 @@ namespace FileSort.util
                     || (height == 2340 && diff == 624) // iphone12Mini, v15Pro 15:64, iPhone 15 Pro 15:0:65; mi12 13:0:64
                     || height == 2400 // nova7
                     || height == 2640 // v22No2
-                    || height == 2400 && (width >= 4000 && width < 4400)  // V27
                     || height == 19.5 / 9 * width
                     || height == 19.3 / 9 * width
-                    || height == 19 / 9 * width
+                    || height == 19.0 / 9 * width
                     || height == 17.9 / 9 * width
-                    || height == 17 / 9 * width
-                    || height == 16 / 9 * width
-                    || height == 16 / 10 * width);
+                    || height == 17.0 / 9 * width
+                    || height == 16.0 / 9 * width
+                    || height == 16.0 / 10 * width)
+                    || height == 2400 && (width >= 4000 && width < 4400);  // V27
         }
     }
 
