@@ -1,4 +1,4 @@
-using static FileSort.ExtifTool;
+using static FileSort.ExifTool;
 using FileSort.util;
 using System;
 using System.IO;
@@ -64,7 +64,7 @@ namespace FileSort
             bAutoSort = isTrue;
         }
 
-        public string getSortDir(FileInfo fi, ExtifInfo info)
+        public string getSortDir(FileInfo fi, ExifInfo info)
         {
             if (bAutoSort)
             {
@@ -175,11 +175,11 @@ namespace FileSort
             FileInfo fi = (FileInfo)obj;
             try
             {
-                ExtifInfo info = null;
+                ExifInfo info = null;
 
                 if (bAutoCheck)
                 {
-                    info = ExtifTool.exif(fi.FullName);
+                    info = ExifTool.exif(fi.FullName);
                 }
 
                 if (bFixFileModTime)

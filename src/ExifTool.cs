@@ -4,18 +4,18 @@ using System.IO;
 
 namespace FileSort
 {
-    public class ExtifTool
+    public class ExifTool
     {
-        public static String ExtifToolExePath = Path.Combine("libs", "exiftool.exe");
+        public static String ExifToolExePath = Path.Combine("libs", "exiftool.exe");
 
         /**
          * 获取exif
          */
-        public static ExtifInfo exif(String fileFullName)
+        public static ExifInfo exif(String fileFullName)
         {
             if (FileExtNames.isVideoFile(fileFullName) || FileExtNames.isImageFile(fileFullName))
             {
-                String info = ExecUtil.execAndReturn(ExtifToolExePath, $"\"{fileFullName}\"", "");
+                String info = ExecUtil.execAndReturn(ExifToolExePath, $"\"{fileFullName}\"", "");
                 return parse(fileFullName, info);
             }
             return null;
@@ -107,20 +107,20 @@ namespace FileSort
         /**
         * 解析
         */
-        public static ExtifInfo parse(String fileFullName, String info)
+        public static ExifInfo parse(String fileFullName, String info)
         {
             String[] infos = info.Split(new String[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
-            ExtifInfo extifInfo = new ExtifInfo();
-            extifInfo.type = MediaType.Unknown;
+            ExifInfo exifInfo = new ExifInfo();
+            exifInfo.type = MediaType.Unknown;
             int durationSecond = 0;
             String lowerFileName;
             if (infos.Length < 5)
             {
                 
                 Console.WriteLine("WARN: 文件Extif解析异常 " + fileFullName);
-                extifInfo.filename = Path.GetFileName(fileFullName);
-                extifInfo.dirname = Path.GetDirectoryName(fileFullName);
-                extifInfo.createDate = File.GetLastWriteTime(fileFullName);
+                exifInfo.filename = Path.GetFileName(fileFullName);
+                exifInfo.dirname = Path.GetDirectoryName(fileFullName);
+                exifInfo.createDate = File.GetLastWriteTime(fileFullName);
                 
             }
             else
@@ -132,41 +132,41 @@ namespace FileSort
                     String value = line.Substring(maoIndex + 1).Trim();
                     if ("File Name".Equals(keyName))
                     {
-                        extifInfo.filename = value;
+                        exifInfo.filename = value;
                     }
                     else if ("Directory".Equals(keyName))
                     {
-                        extifInfo.dirname = value;
+                        exifInfo.dirname = value;
                     }
                     else if ("Image Width".Equals(keyName))
                     {
                         try
                         {
-                            extifInfo.width = Convert.ToInt32(value);
+                            exifInfo.width = Convert.ToInt32(value);
                         }
                         catch (Exception)
                         {
-                            extifInfo.width = Convert.ToInt32(value.Substring(0, value.IndexOf('.')));
+                            exifInfo.width = Convert.ToInt32(value.Substring(0, value.IndexOf('.')));
                         }
                     }
                     else if ("Image Height".Equals(keyName))
                     {
                         try
                         {
-                            extifInfo.height = Convert.ToInt32(value);
+                            exifInfo.height = Convert.ToInt32(value);
                         }
                         catch (Exception)
                         {
-                            extifInfo.height = Convert.ToInt32(value.Substring(0, value.IndexOf('.')));
+                            exifInfo.height = Convert.ToInt32(value.Substring(0, value.IndexOf('.')));
                         }
                     }
                     else if ("Create Date".Equals(keyName))
                     {
-                        if (extifInfo.createDate.Year == 1)
+                        if (exifInfo.createDate.Year == 1)
                         {
                             try
                             {
-                                extifInfo.createDate = DateTime.ParseExact(value, "yyyy:MM:dd HH:mm:ss", null);
+                                exifInfo.createDate = DateTime.ParseExact(value, "yyyy:MM:dd HH:mm:ss", null);
                             }
                             catch (FormatException)
                             {
@@ -175,25 +175,25 @@ namespace FileSort
                     }
                     else if ("Make".Equals(keyName))
                     {
-                        extifInfo.make = value;
+                        exifInfo.make = value;
                     }
                     else if ("Camera Model Name".Equals(keyName))
                     {
-                        extifInfo.cameraModel = value;
+                        exifInfo.cameraModel = value;
                     }
                     else if ("User Comment".Equals(keyName))
                     {
                         // 截屏
                         if (value.ToLower().IndexOf("screenshot") >= 0)
                         {
-                            String fileName = extifInfo.filename.ToLower();
+                            String fileName = exifInfo.filename.ToLower();
                             if (fileName.EndsWith(".jpg") || fileName.EndsWith(".jpeg") || fileName.EndsWith(".png"))
                             {
-                                extifInfo.type = MediaType.Screenshot;
+                                exifInfo.type = MediaType.Screenshot;
                             }
                             else if (fileName.EndsWith(".mp4") || fileName.EndsWith(".mov"))
                             {
-                                extifInfo.type = MediaType.VideoRecording;
+                                exifInfo.type = MediaType.VideoRecording;
                             }
                         }
                     }
@@ -226,52 +226,52 @@ namespace FileSort
                     }
                 }
             }
-            lowerFileName = extifInfo.filename.ToLower();
+            lowerFileName = exifInfo.filename.ToLower();
             // 截屏
-            if (lowerFileName.IndexOf("screenshot") >= 0 || extifInfo.dirname.ToLower().IndexOf("screenshot") >= 0)
+            if (lowerFileName.IndexOf("screenshot") >= 0 || exifInfo.dirname.ToLower().IndexOf("screenshot") >= 0)
             {
                 if (lowerFileName.EndsWith(".jpg") || lowerFileName.EndsWith(".jpeg") || lowerFileName.EndsWith(".png"))
                 {
-                    extifInfo.type = MediaType.Screenshot;
+                    exifInfo.type = MediaType.Screenshot;
                 }
                 else if (lowerFileName.EndsWith(".mp4") || lowerFileName.EndsWith(".mov"))
                 {
-                    extifInfo.type = MediaType.VideoRecording;
+                    exifInfo.type = MediaType.VideoRecording;
                 }
             }
             // 照片
-            if (MediaType.Unknown == extifInfo.type)
+            if (MediaType.Unknown == exifInfo.type)
             {
                 if (lowerFileName.EndsWith(".webp") || lowerFileName.EndsWith(".gif"))
                 {
-                    extifInfo.type = MediaType.Picture;
+                    exifInfo.type = MediaType.Picture;
                 }
                 else if (lowerFileName.EndsWith(".heic") || lowerFileName.EndsWith(".dng") || lowerFileName.EndsWith(".cr2"))
                 {
-                    extifInfo.type = MediaType.Photo;
+                    exifInfo.type = MediaType.Photo;
                 }
                 else if (lowerFileName.EndsWith(".png"))
                 {
-                    extifInfo.type = MediaType.Picture;
+                    exifInfo.type = MediaType.Picture;
                 }
-                else if (extifInfo.cameraModel != null && (lowerFileName.EndsWith(".jpg") || lowerFileName.EndsWith(".jpeg")))
+                else if (exifInfo.cameraModel != null && (lowerFileName.EndsWith(".jpg") || lowerFileName.EndsWith(".jpeg")))
                 {
-                    extifInfo.type = MediaType.Photo;
+                    exifInfo.type = MediaType.Photo;
                 }
                 // 视频
                 else if (FileExtNames.isVideoFile(lowerFileName))
                 {
                     if (durationSecond > 180)
-                        if (extifInfo.make != null)
+                        if (exifInfo.make != null)
                         {
-                            extifInfo.type = MediaType.Video;
+                            exifInfo.type = MediaType.Video;
                         }
                         else
                         {
-                            extifInfo.type = MediaType.OtherVideo;
+                            exifInfo.type = MediaType.OtherVideo;
                         }
                     else
-                        extifInfo.type = MediaType.ShortVideo;
+                        exifInfo.type = MediaType.ShortVideo;
                 }
                 // 图片
                 else if (lowerFileName.EndsWith(".jpg") || lowerFileName.EndsWith(".jpeg"))
@@ -279,34 +279,34 @@ namespace FileSort
                     // IMG_开头就是照片
                     if (lowerFileName.StartsWith("img_"))
                     {
-                        extifInfo.type = MediaType.Photo;
+                        exifInfo.type = MediaType.Photo;
                     }
                     // 高清图片
-                    else if (extifInfo.width * extifInfo.height > 5000000)
+                    else if (exifInfo.width * exifInfo.height > 5000000)
                     {
-                        extifInfo.type = MediaType.Photo;
+                        exifInfo.type = MediaType.Photo;
                     }
                     // 屏幕尺寸照片大概率是截屏
-                    else if (MobileDeviceScreen.isMobileDeviceScreen(extifInfo.width, extifInfo.height))
+                    else if (MobileDeviceScreen.isMobileDeviceScreen(exifInfo.width, exifInfo.height))
                     {
-                        extifInfo.type = MediaType.Screenshot;
+                        exifInfo.type = MediaType.Screenshot;
                     }
                     else
                     {
-                        extifInfo.type = MediaType.Picture;
+                        exifInfo.type = MediaType.Picture;
                     }
                 }
             }
             //文件时间，如果没有拍摄日期用最后修改时间
-            if(extifInfo.createDate.Year == 1)
+            if(exifInfo.createDate.Year == 1)
             {
-                FileInfo fileInfo = new FileInfo(extifInfo.dirname + "\\" + extifInfo.filename);
-                extifInfo.createDate = fileInfo.LastWriteTime;
+                FileInfo fileInfo = new FileInfo(exifInfo.dirname + "\\" + exifInfo.filename);
+                exifInfo.createDate = fileInfo.LastWriteTime;
             }
-            return extifInfo;
+            return exifInfo;
         }
 
-        public class ExtifInfo
+        public class ExifInfo
         {
             public String filename;
             public String dirname;

@@ -6,7 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using Xunit;
-using static FileSort.ExtifTool;
+using static FileSort.ExifTool;
 
 namespace FileSort.Tests
 {
@@ -14,11 +14,11 @@ namespace FileSort.Tests
      * 检查元数据：exiftool 的输出解析、媒体类型和手机屏幕尺寸
      * screenInfos 是静态的，读它的测试都在这一个类里，不并行
      */
-    public class ExtifToolTests : ImageSort.CallbackHandler, IDisposable
+    public class ExifToolTests : ImageSort.CallbackHandler, IDisposable
     {
         private readonly string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
 
-        public ExtifToolTests()
+        public ExifToolTests()
         {
             Directory.CreateDirectory(dir);
         }
@@ -43,14 +43,14 @@ namespace FileSort.Tests
             return path;
         }
 
-        private static ExtifInfo parse(string fileName, params string[] lines)
+        private static ExifInfo parse(string fileName, params string[] lines)
         {
             string info = "ExifTool Version Number         : 12.57\r\n"
                 + "File Name                       : " + fileName + "\r\n"
                 + "Directory                       : " + Path.GetTempPath() + "\r\n"
                 + "File Size                       : 1 kB\r\n"
                 + string.Join("\r\n", lines) + "\r\n";
-            return ExtifTool.parse(Path.Combine(Path.GetTempPath(), fileName), info);
+            return ExifTool.parse(Path.Combine(Path.GetTempPath(), fileName), info);
         }
 
         [Fact]
@@ -93,14 +93,14 @@ namespace FileSort.Tests
         public void execReadsOutputLongerThanThePipe()
         {
             string missing = string.Join(" ", Enumerable.Repeat("m", 4000));
-            Assert.True(Task.Run(() => ExecUtil.exec(ExtifToolExePath, "-list", "")).Wait(30000));
-            Assert.True(Task.Run(() => ExecUtil.execAndReturn(ExtifToolExePath, missing, "")).Wait(30000));
+            Assert.True(Task.Run(() => ExecUtil.exec(ExifToolExePath, "-list", "")).Wait(30000));
+            Assert.True(Task.Run(() => ExecUtil.execAndReturn(ExifToolExePath, missing, "")).Wait(30000));
         }
 
         [Fact]
         public void parseCameraModelAndCreateDate()
         {
-            ExtifInfo info = parse("a.jpg", "Camera Model Name               : P40", "Create Date                     : 2019:05:06 07:08:09");
+            ExifInfo info = parse("a.jpg", "Camera Model Name               : P40", "Create Date                     : 2019:05:06 07:08:09");
 
             Assert.Equal(MediaType.Photo, info.type);
             Assert.Equal(new DateTime(2019, 5, 6, 7, 8, 9), info.createDate);
@@ -127,7 +127,7 @@ namespace FileSort.Tests
         {
             string path = image("short.png", 4, 4, ImageFormat.Png);
 
-            ExtifInfo info = ExtifTool.parse(path, "Error                           : Unknown file type\r\n");
+            ExifInfo info = ExifTool.parse(path, "Error                           : Unknown file type\r\n");
 
             Assert.Equal("short.png", info.filename);
             Assert.Equal(dir, info.dirname);
