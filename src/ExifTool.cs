@@ -113,7 +113,6 @@ namespace FileSort
             ExifInfo exifInfo = new ExifInfo();
             exifInfo.type = MediaType.Unknown;
             int durationSecond = 0;
-            String lowerFileName;
             if (infos.Length < 5)
             {
                 
@@ -213,9 +212,7 @@ namespace FileSort
                             try
                             {
                                 var parts = value.Split(':');
-                                int parts0 = Convert.ToInt32(parts[0]), parts1 = Convert.ToInt32(parts[1]),
-                                    parts2 = Convert.ToInt32(parts[2]);
-                                durationSecond = (parts0) * 3600 + (parts1) * 60 + (parts2);
+                                durationSecond = Convert.ToInt32(parts[0]) * 3600 + Convert.ToInt32(parts[1]) * 60 + Convert.ToInt32(parts[2]);
                             }
                             catch (Exception)
                             {
@@ -226,7 +223,7 @@ namespace FileSort
                     }
                 }
             }
-            lowerFileName = exifInfo.filename.ToLower();
+            String lowerFileName = exifInfo.filename.ToLower();
             // 截屏
             if (lowerFileName.IndexOf("screenshot") >= 0 || exifInfo.dirname.ToLower().IndexOf("screenshot") >= 0)
             {

@@ -165,7 +165,7 @@ namespace FileSort
                         countdownEvent.AddCount();
 
                         //加入任务队列
-                        ThreadPool.QueueUserWorkItem(new WaitCallback(processFile), fs[i]);
+                        ThreadPool.QueueUserWorkItem(processFile, fs[i]);
                 }
             }
         }
